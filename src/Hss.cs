@@ -104,7 +104,7 @@ namespace SiteInitiator
 			BinaryReader reader = new BinaryReader(fs);
 			this.aspectRatioX = reader.ReadDouble();
 			this.aspectRatioY = reader.ReadDouble();
-			Image fileImage = Image.FromStream(fs);
+			Image fileImage = Image.FromStream(new MemoryStream(reader.ReadBytes((int)(fs.Length-fs.Position))));
 			Bitmap newImage = new Bitmap(fileImage.Width, fileImage.Height);
 			Graphics g = Graphics.FromImage(newImage);
 			g.DrawImage(fileImage, 0, 0);
