@@ -133,8 +133,7 @@ namespace SiteInitiator
 		}
 		
 		/// <summary>
-		/// Hides Form.Width. The caller casts to Form, so it reads the dialog's window size, not
-		/// this value.
+		/// Hides Form.Width: the width typed into the dialog, not the dialog's window size.
 		/// </summary>
 		public int Width
 		{

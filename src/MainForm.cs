@@ -1132,7 +1132,7 @@ namespace SiteInitiator
 			}
 			// Snapshot before drawing, so the history holds the image as it was before this click.
 			ImageHistorySave();
-			Graphics g = Graphics.FromImage(pbFloor.Image);
+			Graphics g = Graphics.FromImage(iFloorHistory[0]);
 			switch(CursorMode)
 			{
 				case 1: 
@@ -1681,6 +1681,7 @@ namespace SiteInitiator
 					// was loaded.
 					Bitmap iScale = ScaleBitmap(iCopy, scaleOptions.percent/100.0, scaleOptions.percent/100.0, im);
 					pbFloor.Image = iScale;
+					iFloorHistory[0] = iScale;
 					pbFloor.Invalidate();
 					break;
 				case 11: 
@@ -1688,8 +1689,13 @@ namespace SiteInitiator
 					cropOptions.SetWidth(pbFloor.Image.Width);
 					cropOptions.SetHeight(pbFloor.Image.Height);
 					cropOptions.ShowDialog();
-					Bitmap iCrop = new Bitmap(pbFloor.Image, ((Form)cropOptions).Width, ((Form)cropOptions).Height);
+					// Cuts or extends the canvas from the top-left corner; the pixels keep their size.
+					Bitmap iCrop = new Bitmap(cropOptions.Width, cropOptions.Height);
+					Graphics gCrop = Graphics.FromImage(iCrop);
+					gCrop.DrawImage(iCopy, 0, 0);
+					gCrop.Dispose();
 					pbFloor.Image = iCrop;
+					iFloorHistory[0] = iCrop;
 					pbFloor.Invalidate();
 					break;
 				default: 

@@ -23,6 +23,7 @@ namespace SiteInitiator
 		public ScaleOptions()
 		{
 			InitializeComponent();
+			tbPercent.Text = Convert.ToString(tbScale.Value);
 		}
 
 		/// <summary>
@@ -128,8 +129,7 @@ namespace SiteInitiator
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			// The caller uses this as a percentage, so 100 leaves the size unchanged. The box
-			// starts empty, so pressing OK before moving the slider or typing makes Convert throw.
+			// The caller uses this as a percentage, so 100 leaves the size unchanged.
 			percent = Convert.ToInt32(tbPercent.Text);
 			this.Close();
 		}
