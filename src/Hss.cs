@@ -14,10 +14,6 @@ namespace SiteInitiator
 		private double aspectRatioX = 0;
 		private double aspectRatioY = 0;
 
-		public Hss()
-		{
-		}
-
 		public Image SiteImage
 		{
 			get{return this.siteImage;}
