@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
@@ -105,7 +106,7 @@ namespace SiteInitiator.Tests
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				foreach(Form f in new List<Form>(Application.OpenForms.Cast()))
+				foreach(Form f in Application.OpenForms.Cast<Form>().ToList())
 				{
 					if(f is MainForm || !f.Visible || answered.Contains(f)) continue;
 					answered.Add(f);
@@ -115,11 +116,6 @@ namespace SiteInitiator.Tests
 				}
 			};
 			timer.Start();
-		}
-
-		static IEnumerable<Form> Cast(this FormCollection forms)
-		{
-			foreach(Form f in forms) yield return f;
 		}
 
 		public static Action<Form> FileName(FileDialog dialog, string path)
