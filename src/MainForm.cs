@@ -951,9 +951,9 @@ namespace SiteInitiator
 			int spaceH=10;
 			if(HiveSite != null)
 			{
-				// With 12 pixels per foot and a box twice the panel width, the ticks are 24 pixels
+				// With 12 pixels per foot and a box twice the image width, the ticks are 24 pixels
 				// apart.
-				double drawSpaceH = HiveSite.AspectRatioX * pbFloor.Width / panelFloor.Width;
+				double drawSpaceH = HiveSite.AspectRatioX * pbFloor.Width / pbFloor.Image.Width;
 				spaceH = (int)(drawSpaceH);
 			}
 			if(spaceH<=0)
@@ -993,14 +993,9 @@ namespace SiteInitiator
 			int spaceV=10;
 			if(HiveSite != null)
 			{
-				double drawSpaceV = HiveSite.AspectRatioY * pbFloor.Height / panelFloor.Height;
+				double drawSpaceV = HiveSite.AspectRatioY * pbFloor.Height / pbFloor.Image.Height;
 				spaceV = (int)(drawSpaceV);
 			}
-			// Integer division gives 0 whenever the box is taller than the panel, so the spacing
-			// is only reduced when the image is shown smaller than the panel.
-			int resolutionYInverse = panelFloor.Height / pbFloor.Height;
-			if( resolutionYInverse > 0 )
-				spaceV /= resolutionYInverse;
 			if(spaceV<=0)
 				return;
 			int textPoint;

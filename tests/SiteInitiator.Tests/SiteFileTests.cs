@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -38,6 +39,44 @@ namespace SiteInitiator.Tests
 				Hss site = Ui.Get<Hss>(form, "HiveSite");
 				Assert.Equal(10, site.AspectRatioX, 6);
 				Assert.Equal(12, site.AspectRatioY, 6);
+			}
+		}
+
+		/// <summary>Where the ruler's long, labelled ticks stand: the lines across its whole depth.</summary>
+		static List<int> LabelledTicks(MainForm form, string ruler, bool horizontal)
+		{
+			Panel panel = Ui.Get<Panel>(form, ruler);
+			Bitmap b = new Bitmap(panel.Width, panel.Height);
+			using(Graphics g = Graphics.FromImage(b))
+			{
+				g.Clear(Color.White);
+				Ui.Call(form, ruler + "_Paint", null, new PaintEventArgs(g, panel.ClientRectangle));
+			}
+			List<int> ticks = new List<int>();
+			int length = horizontal ? b.Width : b.Height, depth = horizontal ? b.Height : b.Width;
+			for(int i = 0; i < length; i++)
+			{
+				int d = 0;
+				while(d < depth && (horizontal ? b.GetPixel(i, d) : b.GetPixel(d, i)).ToArgb() == Color.Black.ToArgb()) d++;
+				if(d == depth) ticks.Add(i);
+			}
+			return ticks;
+		}
+
+		[Fact]
+		public void RulersPutTheLabelledTicksTenFeetApartThroughTheZoom()
+		{
+			using(MainForm form = Ui.StartWithImage(600, 400))
+			{
+				Ui.Get<Hss>(form, "HiveSite").CalculateAspectRatio(new Point(0, 0), new Point(80, 0), 10, new Point(0, 0), new Point(0, 60), 5, 1, 1);
+				foreach(double zoom in new double[] {1, 0.25})
+				{
+					Ui.Get<PictureBox>(form, "pbFloor").Size = new Size((int)(600*zoom), (int)(400*zoom));
+					List<int> h = LabelledTicks(form, "pRulerH", true), v = LabelledTicks(form, "pRulerV", false);
+					Assert.True(h.Count > 1 && v.Count > 1);
+					for(int i = 1; i < h.Count; i++) Assert.Equal(10*8*zoom, h[i] - h[i-1]);
+					for(int i = 1; i < v.Count; i++) Assert.Equal(10*12*zoom, v[i] - v[i-1]);
+				}
 			}
 		}
 
