@@ -1738,7 +1738,7 @@ namespace SiteInitiator
 		{
 			// The output size is truncated toward zero. The ScaleTransform together with a source
 			// rectangle equal to the destination rectangle makes DrawImage fill the scaled bitmap.
-			Bitmap outputBmp = new Bitmap((int)(inputBmp.Size.Width * xScaleFactor), (int)(inputBmp.Size.Height * yScaleFactor), PixelFormat.Format24bppRgb);
+			Bitmap outputBmp = new Bitmap((int)(inputBmp.Size.Width * xScaleFactor), (int)(inputBmp.Size.Height * yScaleFactor));
 			Graphics graphics = Graphics.FromImage(outputBmp);
 			graphics.InterpolationMode = m;
 			graphics.ScaleTransform((float)xScaleFactor, (float)yScaleFactor);
