@@ -54,7 +54,7 @@ namespace SiteInitiator
 			this.lblName.Name = "lblName";
 			this.lblName.Size = new System.Drawing.Size(320, 24);
 			this.lblName.TabIndex = 0;
-			this.lblName.Text = "EVRAFEN YellowJacket Hive Site Initiator";
+			this.lblName.Text = "Site Initiator";
 			this.lblName.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// btnOK
