@@ -112,13 +112,17 @@ namespace SiteInitiator
 		#endregion
 
 		/// <summary>
-		/// The boxes are pre-filled by SetWidth and SetHeight. Non-numeric input makes Convert
-		/// throw before Close.
+		/// The boxes are pre-filled by SetWidth and SetHeight. A box that holds no whole number
+		/// above 0 gives a message and clears the OK result, so the caller crops nothing.
 		/// </summary>
 		private void btnCrop_Click(object sender, System.EventArgs e)
 		{
-			this.width = Convert.ToInt32(tbWidth.Text);
-			this.height = Convert.ToInt32(tbHeight.Text);
+			if(!Int32.TryParse(tbWidth.Text, out this.width) || !Int32.TryParse(tbHeight.Text, out this.height) || this.width <= 0 || this.height <= 0)
+			{
+				this.DialogResult = DialogResult.None;
+				MessageBox.Show("Please type the width and the height as whole numbers of pixels.", "Crop Options");
+				return;
+			}
 			this.Close();
 		}
 

@@ -91,8 +91,8 @@ namespace SiteInitiator
 		}
 
 		/// <summary>
-		/// Reads what Save wrote. The image is redrawn into a new Bitmap, so it does not depend on
-		/// the file's stream.
+		/// Reads what Save wrote. The image is redrawn into a new Bitmap at its pixel size, so it
+		/// does not depend on the file's stream.
 		/// </summary>
 		public void Open(string fileName)
 		{
@@ -103,7 +103,7 @@ namespace SiteInitiator
 			Image fileImage = Image.FromStream(new MemoryStream(reader.ReadBytes((int)(fs.Length-fs.Position))));
 			Bitmap newImage = new Bitmap(fileImage.Width, fileImage.Height);
 			Graphics g = Graphics.FromImage(newImage);
-			g.DrawImage(fileImage, 0, 0);
+			g.DrawImage(fileImage, 0, 0, fileImage.Width, fileImage.Height);
 			g.Dispose();
 			fileImage.Dispose();
 			fs.Close();

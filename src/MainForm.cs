@@ -799,6 +799,10 @@ namespace SiteInitiator
 					break;
 				case 12:
 					panelFloor.Cursor = Cursors.Arrow;
+					if(pbFloor.Image == null)
+					{
+						break;
+					}
 					// Actual size: the box is set to the image's own pixel dimensions.
 					pbFloor.Height = pbFloor.Image.Height;
 					pbFloor.Width = pbFloor.Image.Width;
@@ -826,6 +830,7 @@ namespace SiteInitiator
 					panelFloor.Cursor = new System.Windows.Forms.Cursor(this.GetType(), "custom.cur");
 					if(fdNew.ShowDialog() == DialogResult.OK)
 					{
+						if(CustomImage != null) CustomImage.Dispose();
 						CustomImage = Image.FromFile(fdNew.FileName);
 					}
 					break;
@@ -852,12 +857,13 @@ namespace SiteInitiator
 			if(fdNew.ShowDialog() == DialogResult.OK)
 			{
 				// Redrawing into a new Bitmap gives an image that does not depend on the loaded
-				// file's bitmap, in the default pixel format.
+				// file's bitmap, in the default pixel format, at its pixel size whatever its dpi.
 				Bitmap tempBmp = (Bitmap)Bitmap.FromFile(fdNew.FileName);
 				Bitmap newFloorImage = new Bitmap(tempBmp.Width, tempBmp.Height);
 				Graphics g = Graphics.FromImage(newFloorImage);
-				g.DrawImage(tempBmp, 0, 0);
+				g.DrawImage(tempBmp, 0, 0, tempBmp.Width, tempBmp.Height);
 				g.Dispose();
+				tempBmp.Dispose();
 				pbFloor.Image = newFloorImage;
 				pbFloor.Visible = true;
 				pbFloor.Left = 0;
@@ -865,6 +871,7 @@ namespace SiteInitiator
 				pbFloor.Height = pbFloor.Image.Height;
 				pbFloor.Width = pbFloor.Image.Width;
 				iFloorHistory[0] = pbFloor.Image;
+				ImageHistoryCount = 0;
 				panelFloor.Invalidate();
 				pbFloor.Invalidate();
 				pRulerH.Invalidate();
@@ -884,6 +891,7 @@ namespace SiteInitiator
 				HiveSite.Open(fdOpen.FileName);
 				pbFloor.Image = HiveSite.SiteImage;
 				iFloorHistory[0] = pbFloor.Image;
+				ImageHistoryCount = 0;
 				button1.Size = pbFloor.Size;
 				button1.Location = pbFloor.Location;
 				pbFloor.Visible = true;
@@ -898,9 +906,9 @@ namespace SiteInitiator
 
 		private void miSave_Click(object sender, System.EventArgs e)
 		{
-			if(fdSave.ShowDialog() == DialogResult.OK)
+			if(HiveSite != null && fdSave.ShowDialog() == DialogResult.OK)
 			{
-				HiveSite.Initialize(pbFloor.Image);
+				HiveSite.Initialize(iFloorHistory[0]);
 				if(0==HiveSite.Save(fdSave.FileName)){
 					MessageBox.Show("Site File Has Been Saved.");
 				}
@@ -913,9 +921,9 @@ namespace SiteInitiator
 
 		private void miSaveAs_Click(object sender, System.EventArgs e)
 		{
-			if(fdSave.ShowDialog() == DialogResult.OK)
+			if(HiveSite != null && fdSave.ShowDialog() == DialogResult.OK)
 			{
-				HiveSite.Initialize(pbFloor.Image);
+				HiveSite.Initialize(iFloorHistory[0]);
 				if(0==HiveSite.Save(fdSave.FileName))
 				{
 					MessageBox.Show("Site File Has Been Saved.");
@@ -945,7 +953,7 @@ namespace SiteInitiator
 			Graphics g = e.Graphics;
 			Pen p = new Pen(Color.Black);
 			FontStyle f = FontStyle.Bold;
-			Font drawFont = new Font(new FontFamily("Arial"), 8, f);
+			Font drawFont = new Font("Arial", 8, f);
 			int rulerHeight = pRulerH.Height;		// The height of the Horizontal Ruler
 			int drawY = rulerHeight - drawFont.Height-2;	// The y point for the numbers
 			int spaceH=10;
@@ -980,6 +988,8 @@ namespace SiteInitiator
 					g.DrawLine(p, i, 0, i, rulerHeight/10);	// Small tick
 				}
 			}
+			p.Dispose();
+			drawFont.Dispose();
 		}
 
 		private void pRulerV_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
@@ -988,7 +998,7 @@ namespace SiteInitiator
 			Graphics g = e.Graphics;
 			Pen p = new Pen(Color.Black);
 			FontStyle f = FontStyle.Bold;
-			Font drawFont = new Font(new FontFamily("Arial"), 8, f);
+			Font drawFont = new Font("Arial", 8, f);
 			int rulerWidth = pRulerV.Width;		// The width of the Vertical Ruler
 			int spaceV=10;
 			if(HiveSite != null)
@@ -1026,6 +1036,8 @@ namespace SiteInitiator
 					g.DrawLine(p, 0, i, rulerWidth/10, i);	// Small tick
 				}
 			}
+			p.Dispose();
+			drawFont.Dispose();
 		}
 
 		/// <summary>
@@ -1214,7 +1226,8 @@ namespace SiteInitiator
 					imageList1.Draw(g, NormalizeX(e.X)-16, NormalizeY(e.Y)-16, 32, 32, 7);
 					break;
 				case 15: 
-					g.DrawImage(CustomImage, NormalizeX(e.X)-CustomImage.Width/2, NormalizeY(e.Y)-CustomImage.Height/2, CustomImage.Width, CustomImage.Height);
+					if(CustomImage != null)
+						g.DrawImage(CustomImage, NormalizeX(e.X)-CustomImage.Width/2, NormalizeY(e.Y)-CustomImage.Height/2, CustomImage.Width, CustomImage.Height);
 					break;
 				case 17: 
 					// Walls, doors and windows need two clicks: ObjectState 0 stores the first
@@ -1347,8 +1360,10 @@ namespace SiteInitiator
 					}
 					break;
 			}
-			// Reassigning the image makes the picture box show the updated bitmap.
+			// Reassigning the image makes the picture box show the updated bitmap, with the grid
+			// when it is shown.
 			pbFloor.Image = iFloorHistory[0];
+			if(miShowGrid.Checked) pbFloor_AddGrid();
 			pbFloor.Invalidate();
 			g.Dispose();
 		}
@@ -1572,6 +1587,7 @@ namespace SiteInitiator
 				ImageHistoryCount--;
 				iFloorHistory[0] = iFloorHistory[1];
 				pbFloor.Image = iFloorHistory[0];
+				if(miShowGrid.Checked) pbFloor_AddGrid();
 				for(int i=1; i<=ImageHistoryCount; i++)
 				{
 					iFloorHistory[i] = iFloorHistory[i+1];
@@ -1643,9 +1659,13 @@ namespace SiteInitiator
 			{
 				RadioAdjust(e.Button);
 			}
-			// Works on a copy, so scaling reads a bitmap that is separate from the one currently
-			// displayed.
-			Bitmap iCopy = new Bitmap(pbFloor.Image, pbFloor.Image.Size);
+			else if(iFloorHistory[0] == null)
+			{
+				return;
+			}
+			// Scale and crop work on a copy of the live image, without the grid, so scaling reads a
+			// bitmap that is separate from the one currently displayed.
+			Bitmap iCopy = (mode <= 7) ? null : new Bitmap(iFloorHistory[0], iFloorHistory[0].Size);
 			switch(mode)
 			{
 				case 0: 
@@ -1671,19 +1691,26 @@ namespace SiteInitiator
 					break;
 				case 9: 
 					ScaleOptions scaleOptions = new ScaleOptions();
-					scaleOptions.ShowDialog();
+					if(scaleOptions.ShowDialog() != DialogResult.OK)
+					{
+						break;
+					}
 					// Uses the interpolation mode chosen last, not the one active when the image
 					// was loaded.
 					Bitmap iScale = ScaleBitmap(iCopy, scaleOptions.percent/100.0, scaleOptions.percent/100.0, im);
 					pbFloor.Image = iScale;
 					iFloorHistory[0] = iScale;
+					if(miShowGrid.Checked) pbFloor_AddGrid();
 					pbFloor.Invalidate();
 					break;
 				case 11: 
 					CropOptions cropOptions = new CropOptions();
 					cropOptions.SetWidth(pbFloor.Image.Width);
 					cropOptions.SetHeight(pbFloor.Image.Height);
-					cropOptions.ShowDialog();
+					if(cropOptions.ShowDialog() != DialogResult.OK)
+					{
+						break;
+					}
 					// Cuts or extends the canvas from the top-left corner; the pixels keep their size.
 					Bitmap iCrop = new Bitmap(cropOptions.Width, cropOptions.Height);
 					Graphics gCrop = Graphics.FromImage(iCrop);
@@ -1691,6 +1718,7 @@ namespace SiteInitiator
 					gCrop.Dispose();
 					pbFloor.Image = iCrop;
 					iFloorHistory[0] = iCrop;
+					if(miShowGrid.Checked) pbFloor_AddGrid();
 					pbFloor.Invalidate();
 					break;
 				default: 

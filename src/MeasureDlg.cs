@@ -69,7 +69,6 @@ namespace SiteInitiator
 			// 
 			// btnOK
 			// 
-			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.btnOK.Location = new System.Drawing.Point(256, 32);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.TabIndex = 2;
@@ -92,11 +91,15 @@ namespace SiteInitiator
 		#endregion
 
 		/// <summary>
-		/// Non-numeric input makes Convert throw before Close.
+		/// A box that holds no whole number keeps the dialog open.
 		/// </summary>
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			this.distance = Convert.ToInt32(tbDistance.Text);
+			if(!Int32.TryParse(tbDistance.Text, out this.distance))
+			{
+				MessageBox.Show("Please type the distance as a whole number of feet.", "Measured Distance");
+				return;
+			}
 			this.Close();
 		}
 

@@ -119,12 +119,20 @@ namespace SiteInitiator
 		}
 
 		/// <summary>
-		/// Runs when the text box loses focus. Non-numeric text makes Convert throw, and a value
-		/// outside 1 to 200 is rejected by the TrackBar.
+		/// Runs when the text box loses focus. Text that is no whole number from 1 to 200 gives way
+		/// to the slider's value.
 		/// </summary>
 		private void tbPercent_ValueChanged(object sender, System.EventArgs e)
 		{
-			tbScale.Value = Convert.ToInt32(tbPercent.Text);
+			int value;
+			if(Int32.TryParse(tbPercent.Text, out value) && value >= tbScale.Minimum && value <= tbScale.Maximum)
+			{
+				tbScale.Value = value;
+			}
+			else
+			{
+				tbPercent.Text = Convert.ToString(tbScale.Value);
+			}
 		}
 
 		private void btnOK_Click(object sender, System.EventArgs e)

@@ -81,6 +81,24 @@ namespace SiteInitiator.Tests
 		}
 
 		[Fact]
+		public void ADistanceThatIsNoWholeNumberKeepsTheDialogOpen()
+		{
+			using(MeasureDlg dialog = new MeasureDlg())
+			{
+				Form message = null;
+				Ui.Answer(f =>
+				{
+					Ui.Answer(m => { message = m; m.Close(); });
+					Ui.Type("ten")(f);
+					Ui.Type("10")(f);
+				});
+				dialog.ShowDialog();
+				Assert.NotNull(message);
+				Assert.Equal(10, dialog.Distance);
+			}
+		}
+
+		[Fact]
 		public void LinesInOneDirectionOrWithNoPositiveScaleKeepTheScale()
 		{
 			Hss site = new Hss();
@@ -112,6 +130,7 @@ namespace SiteInitiator.Tests
 			using(MainForm form = Ui.StartWithImage(200, 100))
 			{
 				Ui.Image(form).SetPixel(7, 9, Color.Red);
+				Ui.Get<MenuItem>(form, "miShowGrid").PerformClick();
 				Hss site = Ui.Get<Hss>(form, "HiveSite");
 				site.CalculateAspectRatio(new Point(0, 0), new Point(100, 0), 10, new Point(0, 0), new Point(0, 60), 5, 1, 1);
 				Form message = null;
@@ -128,6 +147,7 @@ namespace SiteInitiator.Tests
 				Assert.Equal(saved.Size, opened.Size);
 				Assert.Equal(Color.Red.ToArgb(), opened.GetPixel(7, 9).ToArgb());
 				Assert.Equal(Color.White.ToArgb(), opened.GetPixel(8, 9).ToArgb());
+				Assert.Equal(Color.White.ToArgb(), opened.GetPixel(40, 20).ToArgb());
 				Hss site = Ui.Get<Hss>(form, "HiveSite");
 				Assert.Equal(10, site.AspectRatioX, 6);
 				Assert.Equal(12, site.AspectRatioY, 6);

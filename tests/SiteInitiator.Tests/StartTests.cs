@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -30,6 +32,24 @@ namespace SiteInitiator.Tests
 					Ui.Tool(form, "tbMain", i);
 					Assert.NotSame(Cursors.Hand, panel.Cursor);
 				}
+			}
+		}
+
+		[Fact]
+		public void BeforeAnImageZoomOutScaleAndSaveDoNothingAndInterpolationIsChosen()
+		{
+			using(MainForm form = Ui.Start())
+			{
+				Ui.Tool(form, "tbMain", 12);
+				Ui.Tool(form, "tb2", 6);
+				Assert.Equal(InterpolationMode.NearestNeighbor, Ui.Get<InterpolationMode>(form, "im"));
+				Ui.Tool(form, "tb2", 9);
+				string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".hss");
+				Ui.Answer(Ui.FileName(Ui.Get<FileDialog>(form, "fdSave"), file));
+				Ui.Get<MenuItem>(form, "miSave").PerformClick();
+				Ui.Answer();
+				Assert.False(File.Exists(file));
+				Assert.Null(Ui.Image(form));
 			}
 		}
 

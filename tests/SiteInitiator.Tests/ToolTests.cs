@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -61,6 +63,11 @@ namespace SiteInitiator.Tests
 				Place(form, 8, 20, 20);
 				Assert.True(Marked(Ui.Image(form)) > 20);
 				Assert.Equal(White, Ui.Image(form).GetPixel(10, 10).ToArgb());
+
+				// With no custom image chosen yet, cancelling the choice leaves nothing to place.
+				Ui.Answer(Ui.Close);
+				Place(form, 15, 150, 50);
+				Assert.Equal(White, Ui.Image(form).GetPixel(150, 50).ToArgb());
 
 				Bitmap custom = new Bitmap(10, 10);
 				using(Graphics g = Graphics.FromImage(custom)) g.Clear(Color.Red);
@@ -129,6 +136,13 @@ namespace SiteInitiator.Tests
 				}
 				undo.PerformClick();
 				Assert.NotEqual(White, Ui.Image(form).GetPixel(50, 50).ToArgb());
+
+				// A new plan starts a new history, so Undo can't bring back the old plan.
+				Place(form, 2, 150, 50);
+				Ui.Answer(Ui.FileName(Ui.Get<FileDialog>(form, "fdNew"), Ui.SaveImage(new Bitmap(200, 100))));
+				Ui.Get<MenuItem>(form, "miNew").PerformClick();
+				undo.PerformClick();
+				Assert.Equal(new Size(200, 100), Ui.Image(form).Size);
 			}
 		}
 
@@ -144,6 +158,16 @@ namespace SiteInitiator.Tests
 
 				Place(form, 2, 100, 50);
 				Assert.NotEqual(White, Ui.Image(form).GetPixel(100, 50).ToArgb());
+				Assert.Equal(Color.Blue.ToArgb(), Ui.Image(form).GetPixel(40, 20).ToArgb());
+				Ui.Get<MenuItem>(form, "miUndo").PerformClick();
+				Assert.Equal(White, Ui.Image(form).GetPixel(100, 50).ToArgb());
+				Assert.Equal(Color.Blue.ToArgb(), Ui.Image(form).GetPixel(40, 20).ToArgb());
+				Place(form, 2, 100, 50);
+
+				// Scale Image works on the plan, not on the grid shown over it.
+				Ui.Answer(Ui.Type());
+				Ui.Tool(form, "tb2", 9);
+				Assert.Equal(Color.Blue.ToArgb(), Ui.Image(form).GetPixel(40, 20).ToArgb());
 
 				grid.PerformClick();
 				Assert.False(grid.Checked);
@@ -171,6 +195,24 @@ namespace SiteInitiator.Tests
 				Ui.Tool(form, "tb2", 9);
 				Assert.Equal(new Size(200, 100), Ui.Image(form).Size);
 
+				// Leaving the box with no percentage from 1 to 200 in it puts the slider's back;
+				// closing the dialog scales nothing.
+				List<string> left = new List<string>();
+				Ui.Answer(f =>
+				{
+					TextBox box = Ui.Get<TextBox>(f, "tbPercent");
+					foreach(string text in new string[] {"abc", "250"})
+					{
+						box.Text = text;
+						Ui.Call(box, "OnLeave", EventArgs.Empty);
+						left.Add(box.Text);
+					}
+					f.Close();
+				});
+				Ui.Tool(form, "tb2", 9);
+				Assert.Equal(new string[] {"100", "100"}, left);
+				Assert.Equal(new Size(200, 100), Ui.Image(form).Size);
+
 				Ui.Answer(Ui.Type("50"));
 				Ui.Tool(form, "tb2", 9);
 				Assert.Equal(new Size(100, 50), Ui.Image(form).Size);
@@ -188,6 +230,18 @@ namespace SiteInitiator.Tests
 			using(MainForm form = Ui.StartWithImage(200, 100))
 			{
 				Ui.Image(form).SetPixel(10, 10, Color.Red);
+				// Letters give a message and no crop, and so does closing the dialog.
+				Form message = null;
+				Ui.Answer(f =>
+				{
+					Ui.Answer(m => { message = m; m.Close(); });
+					Ui.Type("abc", "60")(f);
+					f.Close();
+				});
+				Ui.Tool(form, "tb2", 11);
+				Assert.NotNull(message);
+				Assert.Equal(new Size(200, 100), Ui.Image(form).Size);
+
 				Ui.Answer(Ui.Type("120", "60"));
 				Ui.Tool(form, "tb2", 11);
 				Assert.Equal(new Size(120, 60), Ui.Image(form).Size);

@@ -94,19 +94,20 @@ namespace SiteInitiator.Tests
 		static Timer timer;
 
 		/// <summary>
-		/// Answers the modal dialogs that open next, in order, one action each; what is left of
-		/// the actions given before is dropped.
+		/// Answers the modal dialogs that open next, in order, one action each, the last opened
+		/// first; what is left of the actions given before is dropped.
 		/// </summary>
 		public static void Answer(params Action<Form>[] actions)
 		{
 			Queue<Action<Form>> queue = new Queue<Action<Form>>(actions);
 			HashSet<Form> answered = new HashSet<Form>();
 			if(timer != null) timer.Stop();
+			if(actions.Length == 0) return;
 			timer = new Timer();
 			timer.Interval = 50;
 			timer.Tick += delegate
 			{
-				foreach(Form f in Application.OpenForms.Cast<Form>().ToList())
+				foreach(Form f in Application.OpenForms.Cast<Form>().Reverse().ToList())
 				{
 					if(f is MainForm || !f.Visible || answered.Contains(f)) continue;
 					answered.Add(f);
