@@ -333,7 +333,7 @@ namespace SiteInitiator
 			// 
 			this.miAbout.Index = 2;
 			this.miAbout.Text = "A&bout";
-			this.miAbout.Click += new System.EventHandler(this.menuItem13_Click);
+			this.miAbout.Click += new System.EventHandler(this.miAbout_Click);
 			// 
 			// tbMain
 			// 
@@ -728,7 +728,7 @@ namespace SiteInitiator
 			Application.Run(new MainForm());
 		}
 
-		private void menuItem13_Click(object sender, System.EventArgs e)
+		private void miAbout_Click(object sender, System.EventArgs e)
 		{
 			About aboutForm = new About();
 			aboutForm.ShowDialog();

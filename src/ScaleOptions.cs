@@ -85,7 +85,7 @@ namespace SiteInitiator
 			this.tbPercent.Size = new System.Drawing.Size(56, 20);
 			this.tbPercent.TabIndex = 2;
 			this.tbPercent.Text = "";
-			this.tbPercent.Leave += new System.EventHandler(this.tbPercent_ValueChanged);
+			this.tbPercent.Leave += new System.EventHandler(this.tbPercent_Leave);
 			// 
 			// btnOK
 			// 
@@ -122,7 +122,7 @@ namespace SiteInitiator
 		/// Runs when the text box loses focus. Text that is no whole number from 1 to 200 gives way
 		/// to the slider's value.
 		/// </summary>
-		private void tbPercent_ValueChanged(object sender, System.EventArgs e)
+		private void tbPercent_Leave(object sender, System.EventArgs e)
 		{
 			int value;
 			if(Int32.TryParse(tbPercent.Text, out value) && value >= tbScale.Minimum && value <= tbScale.Maximum)
