@@ -1252,26 +1252,26 @@ namespace SiteInitiator
 						// The door opens at the second point with a radius equal to the click
 						// distance, rotated by the angle of the line. For example, anchors (100,0)
 						// and (0,0) give a width of 100 and an angle of 0 degrees.
-						Point anask = NormalizePoint(AnchorPoint[0]);
-						Point anbes = NormalizePoint(AnchorPoint[1]);
-						double xH = anask.X-anbes.X;
-						double yH = anask.Y-anbes.Y;
-						double lrh = System.Math.Pow(xH, 2)+System.Math.Pow(yH, 2);
-						double doorWidth = System.Math.Sqrt(lrh);
-						double arclength = System.Math.Atan2(yH, xH);
-						double dtr = arclength*180/System.Math.PI;
-						CircleRect.X = anbes.X-(int)(doorWidth);
-						CircleRect.Y = anbes.Y-(int)(doorWidth);
+						Point firstAnchor = NormalizePoint(AnchorPoint[0]);
+						Point secondAnchor = NormalizePoint(AnchorPoint[1]);
+						double dx = firstAnchor.X-secondAnchor.X;
+						double dy = firstAnchor.Y-secondAnchor.Y;
+						double lengthSquared = System.Math.Pow(dx, 2)+System.Math.Pow(dy, 2);
+						double doorWidth = System.Math.Sqrt(lengthSquared);
+						double angle = System.Math.Atan2(dy, dx);
+						double degrees = angle*180/System.Math.PI;
+						CircleRect.X = secondAnchor.X-(int)(doorWidth);
+						CircleRect.Y = secondAnchor.Y-(int)(doorWidth);
 						CircleRect.Width = (int)(doorWidth*2);
 						CircleRect.Height = (int)(doorWidth*2);
 						// The translate, rotate, translate sequence rotates the drawing about the
-						// hinge point anbes rather than about the image origin.
-						g.TranslateTransform(-anbes.X, -anbes.Y, MatrixOrder.Append);
-						g.RotateTransform((float)(dtr), MatrixOrder.Append);
-						g.TranslateTransform(anbes.X, anbes.Y, MatrixOrder.Append);
+						// hinge point secondAnchor rather than about the image origin.
+						g.TranslateTransform(-secondAnchor.X, -secondAnchor.Y, MatrixOrder.Append);
+						g.RotateTransform((float)(degrees), MatrixOrder.Append);
+						g.TranslateTransform(secondAnchor.X, secondAnchor.Y, MatrixOrder.Append);
 						g.DrawArc(Pens.Brown, CircleRect, 0, -90);
-						Point dr = new Point(anbes.X, anbes.Y-(int)(doorWidth));
-						g.DrawLine(Pens.Brown, anbes, dr);
+						Point dr = new Point(secondAnchor.X, secondAnchor.Y-(int)(doorWidth));
+						g.DrawLine(Pens.Brown, secondAnchor, dr);
 						ObjectState = 0;
 					}
 					else
@@ -1284,39 +1284,39 @@ namespace SiteInitiator
 					AnchorPoint[ObjectState].Y = e.Y-16;
 					if(ObjectState == 1)
 					{
-						Point anask = NormalizePoint(AnchorPoint[0]);
-						Point anbes = NormalizePoint(AnchorPoint[1]);
-						double xH = anask.X-anbes.X;
-						double yH = anask.Y-anbes.Y;
-						double lrh = System.Math.Pow(xH, 2)+System.Math.Pow(yH, 2);
-						double doorWidth = System.Math.Sqrt(lrh);
-						double arclength = System.Math.Atan2(yH, xH);
-						double dtr = arclength*180/System.Math.PI;
+						Point firstAnchor = NormalizePoint(AnchorPoint[0]);
+						Point secondAnchor = NormalizePoint(AnchorPoint[1]);
+						double dx = firstAnchor.X-secondAnchor.X;
+						double dy = firstAnchor.Y-secondAnchor.Y;
+						double lengthSquared = System.Math.Pow(dx, 2)+System.Math.Pow(dy, 2);
+						double doorWidth = System.Math.Sqrt(lengthSquared);
+						double angle = System.Math.Atan2(dy, dx);
+						double degrees = angle*180/System.Math.PI;
 						// A double door uses two leaves of half the width each, one hinged at each
 						// anchor.
-						CircleRect.X = anbes.X-(int)(doorWidth/2);
-						CircleRect.Y = anbes.Y-(int)(doorWidth/2);
+						CircleRect.X = secondAnchor.X-(int)(doorWidth/2);
+						CircleRect.Y = secondAnchor.Y-(int)(doorWidth/2);
 						CircleRect.Width = (int)(doorWidth);
 						CircleRect.Height = (int)(doorWidth);
-						g.TranslateTransform(-anbes.X, -anbes.Y, MatrixOrder.Append);
-						g.RotateTransform((float)(dtr), MatrixOrder.Append);
-						g.TranslateTransform(anbes.X, anbes.Y, MatrixOrder.Append);
+						g.TranslateTransform(-secondAnchor.X, -secondAnchor.Y, MatrixOrder.Append);
+						g.RotateTransform((float)(degrees), MatrixOrder.Append);
+						g.TranslateTransform(secondAnchor.X, secondAnchor.Y, MatrixOrder.Append);
 						g.DrawArc(Pens.Brown, CircleRect, 0, -90);
-						Point dr = new Point(anbes.X, anbes.Y-(int)(doorWidth/2));
-						g.DrawLine(Pens.Brown, anbes, dr);
-						// Undoes the first rotation about anbes before rotating about anask, so
-						// the second leaf is not rotated twice.
-						g.TranslateTransform(-anbes.X, -anbes.Y, MatrixOrder.Append);
-						g.RotateTransform((float)(-dtr), MatrixOrder.Append);
-						g.TranslateTransform(anbes.X, anbes.Y, MatrixOrder.Append);
-						g.TranslateTransform(-anask.X, -anask.Y, MatrixOrder.Append);
-						g.RotateTransform((float)(dtr), MatrixOrder.Append);
-						g.TranslateTransform(anask.X, anask.Y, MatrixOrder.Append);
-						CircleRect.X = anask.X-(int)(doorWidth/2);
-						CircleRect.Y = anask.Y-(int)(doorWidth/2);
+						Point dr = new Point(secondAnchor.X, secondAnchor.Y-(int)(doorWidth/2));
+						g.DrawLine(Pens.Brown, secondAnchor, dr);
+						// Undoes the first rotation about secondAnchor before rotating about
+						// firstAnchor, so the second leaf is not rotated twice.
+						g.TranslateTransform(-secondAnchor.X, -secondAnchor.Y, MatrixOrder.Append);
+						g.RotateTransform((float)(-degrees), MatrixOrder.Append);
+						g.TranslateTransform(secondAnchor.X, secondAnchor.Y, MatrixOrder.Append);
+						g.TranslateTransform(-firstAnchor.X, -firstAnchor.Y, MatrixOrder.Append);
+						g.RotateTransform((float)(degrees), MatrixOrder.Append);
+						g.TranslateTransform(firstAnchor.X, firstAnchor.Y, MatrixOrder.Append);
+						CircleRect.X = firstAnchor.X-(int)(doorWidth/2);
+						CircleRect.Y = firstAnchor.Y-(int)(doorWidth/2);
 						g.DrawArc(Pens.Brown, CircleRect, -90, -90);
-						Point dr2 = new Point(anask.X, anask.Y-(int)(doorWidth/2));
-						g.DrawLine(Pens.Brown, anask, dr2);
+						Point dr2 = new Point(firstAnchor.X, firstAnchor.Y-(int)(doorWidth/2));
+						g.DrawLine(Pens.Brown, firstAnchor, dr2);
 						ObjectState = 0;
 					}
 					else
@@ -1329,27 +1329,26 @@ namespace SiteInitiator
 					AnchorPoint[ObjectState].Y = e.Y-16;
 					if(ObjectState == 1)
 					{
-						Point anask = NormalizePoint(AnchorPoint[0]);
-						Point anbes = NormalizePoint(AnchorPoint[1]);
-						double xH = anask.X-anbes.X;
-						double yH = anask.Y-anbes.Y;
-						double lrh = System.Math.Pow(xH, 2)+System.Math.Pow(yH, 2);
-						double doorWidth = System.Math.Sqrt(lrh);
-						double arclength = System.Math.Atan2(yH, xH);
+						Point firstAnchor = NormalizePoint(AnchorPoint[0]);
+						Point secondAnchor = NormalizePoint(AnchorPoint[1]);
+						double dx = firstAnchor.X-secondAnchor.X;
+						double dy = firstAnchor.Y-secondAnchor.Y;
+						double lengthSquared = System.Math.Pow(dx, 2)+System.Math.Pow(dy, 2);
+						double windowLength = System.Math.Sqrt(lengthSquared);
 						// Window end dots have a radius of one tenth of the length, limited to 2
 						// to 5 pixels. For example, a length of 80 gives a radius of 5.
-						int radius = (int)(doorWidth/10);
+						int radius = (int)(windowLength/10);
 						radius = Math.Max(radius, 2);
 						radius = Math.Min(radius, 5);
-						g.DrawLine(System.Drawing.Pens.Blue, anask, anbes);
+						g.DrawLine(System.Drawing.Pens.Blue, firstAnchor, secondAnchor);
 						g.FillEllipse(System.Drawing.Brushes.Blue, 
-							anask.X-radius, 
-							anask.Y-radius, 
+							firstAnchor.X-radius, 
+							firstAnchor.Y-radius, 
 							2*radius, 
 							2*radius);
 						g.FillEllipse(System.Drawing.Brushes.Blue, 
-							anbes.X-radius, 
-							anbes.Y-radius, 
+							secondAnchor.X-radius, 
+							secondAnchor.Y-radius, 
 							2*radius, 
 							2*radius);
 						ObjectState = 0;
