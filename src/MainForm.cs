@@ -952,8 +952,7 @@ namespace SiteInitiator
 		{
 			Graphics g = e.Graphics;
 			Pen p = new Pen(Color.Black);
-			FontStyle f = FontStyle.Bold;
-			Font drawFont = new Font("Arial", 8, f);
+			Font drawFont = new Font("Arial", 8, FontStyle.Bold);
 			int rulerHeight = pRulerH.Height;		// The height of the Horizontal Ruler
 			int drawY = rulerHeight - drawFont.Height-2;	// The y point for the numbers
 			int spaceH=10;
@@ -961,8 +960,7 @@ namespace SiteInitiator
 			{
 				// With 12 pixels per foot and a box twice the image width, the ticks are 24 pixels
 				// apart.
-				double drawSpaceH = HiveSite.AspectRatioX * pbFloor.Width / pbFloor.Image.Width;
-				spaceH = (int)(drawSpaceH);
+				spaceH = (int)(HiveSite.AspectRatioX * pbFloor.Width / pbFloor.Image.Width);
 			}
 			if(spaceH<=0)
 				return;
@@ -997,14 +995,12 @@ namespace SiteInitiator
 			
 			Graphics g = e.Graphics;
 			Pen p = new Pen(Color.Black);
-			FontStyle f = FontStyle.Bold;
-			Font drawFont = new Font("Arial", 8, f);
+			Font drawFont = new Font("Arial", 8, FontStyle.Bold);
 			int rulerWidth = pRulerV.Width;		// The width of the Vertical Ruler
 			int spaceV=10;
 			if(HiveSite != null)
 			{
-				double drawSpaceV = HiveSite.AspectRatioY * pbFloor.Height / pbFloor.Image.Height;
-				spaceV = (int)(drawSpaceV);
+				spaceV = (int)(HiveSite.AspectRatioY * pbFloor.Height / pbFloor.Image.Height);
 			}
 			if(spaceV<=0)
 				return;
@@ -1218,8 +1214,7 @@ namespace SiteInitiator
 				case 8: 
 					TextDlg textDlg = new TextDlg();
 					textDlg.ShowDialog();
-					FontStyle f = FontStyle.Bold;
-					Font textFont = new Font("Times New Roman", 12, f);
+					Font textFont = new Font("Times New Roman", 12, FontStyle.Bold);
 					g.DrawString(textDlg.FinalText, textFont, Brushes.Black, NormalizeX(e.X), NormalizeY(e.Y));
 					break;
 				case 9: 
@@ -1384,8 +1379,6 @@ namespace SiteInitiator
 							// factor of 4.
 							wFactor = (double)(panelFloor.Width)/MouseRect.Width;
 							hFactor = (double)(panelFloor.Height)/MouseRect.Height;
-							int temphFactor = MouseRect.Left;
-							int tempwFactor = MouseRect.Top;
 							int pbHeight = (int)(pbFloor.Height*hFactor);
 							int pbWidth = (int)(pbFloor.Width*wFactor);
 							// Refuses zooms whose picture box would have 100 million pixels or
@@ -1394,8 +1387,8 @@ namespace SiteInitiator
 							{
 								return;
 							}
-							pbFloor.Height = (int)(pbFloor.Height * hFactor);
-							pbFloor.Width = (int)(pbFloor.Width * wFactor);
+							pbFloor.Height = pbHeight;
+							pbFloor.Width = pbWidth;
 							button1.Location = pbFloor.Location;
 							button1.Size = pbFloor.Size;
 							// Scrolls so the top-left of the selection lands at the top-left of
@@ -1566,8 +1559,7 @@ namespace SiteInitiator
 			{
 				if(i == 1)
 				{
-					Bitmap tempBitmap = new Bitmap(iFloorHistory[0], iFloorHistory[0].Size);
-					iFloorHistory[1] = tempBitmap;
+					iFloorHistory[1] = new Bitmap(iFloorHistory[0], iFloorHistory[0].Size);
 				}
 				else
 				{
@@ -1636,7 +1628,6 @@ namespace SiteInitiator
 
 		private void hScrollBar1_ValueChanged(object sender, System.EventArgs e)
 		{
-			int scrollDifference = panelFloor.Width - pbFloor.Width;
 		}
 
 		private void vScrollBar1_ValueChanged(object sender, System.EventArgs e)
