@@ -137,17 +137,15 @@ namespace SiteInitiator
 		}
 		
 		/// <summary>
-		/// Hides Form.Width: the width typed into the dialog, not the dialog's window size.
+		/// The width typed into the dialog, not the dialog's window size.
 		/// </summary>
-		public int Width
+		public int CropWidth
 		{
 			get{return this.width;}
-			set{}
 		}
-		public int Height
+		public int CropHeight
 		{
 			get{return this.height;}
-			set{}
 		}
 	}
 }

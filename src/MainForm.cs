@@ -1702,7 +1702,7 @@ namespace SiteInitiator
 						break;
 					}
 					// Cuts or extends the canvas from the top-left corner; the pixels keep their size.
-					Bitmap iCrop = new Bitmap(cropOptions.Width, cropOptions.Height);
+					Bitmap iCrop = new Bitmap(cropOptions.CropWidth, cropOptions.CropHeight);
 					Graphics gCrop = Graphics.FromImage(iCrop);
 					gCrop.DrawImage(iCopy, 0, 0);
 					gCrop.Dispose();
