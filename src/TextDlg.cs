@@ -88,13 +88,10 @@ namespace SiteInitiator
 			this.ResumeLayout(false);
 		}
 		#endregion
-		/// <summary>
-		/// The setter ignores its value and reads the text box directly.
-		/// </summary>
 		public string FinalText
 		{
 			get{return this.text;}
-			set{this.text = this.tbTextContent.Text;}
+			set{this.text = value;}
 		}
 
 		private void btnSubmit_Click(object sender, System.EventArgs e)
